@@ -1,0 +1,9 @@
+namespace Brimerel.Xcalibur.Common.Models
+{
+    public enum InjectionStatus
+    {
+        Pending,
+        Running,
+        Completed
+    }
+}
