@@ -48,9 +48,8 @@ namespace Brimerel.Xcalibur.Service.DataAccess
 
         public void DeleteExperiment(string id)
         {
-            if (_experiments.ContainsKey(id))
+            if (_experiments.TryGetValue(id, out var experiment))
             {
-                var experiment = _experiments[id];
                 _experiments.Remove(id);
 
                 // Walks the experiment's own injections, so it removes the wrappers registered by
