@@ -17,7 +17,7 @@ namespace Brimerel.Xcalibur.Service.DataAccess
 
         public void AddExperiment(string id, IExperiment experiment)
         {
-            if (experiment is Brimerel.Xcalibur.Common.Models.Experiment.Experiment realExperiment)
+            if (experiment is Experiment realExperiment)
             {
                 realExperiment.JobId = id;
             }
